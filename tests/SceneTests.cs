@@ -173,6 +173,20 @@ public class SceneTests
     }
 
     [Fact]
+    public void KoudouTogglesTheEclipticSkyAndResetPutsThePlainOneBack()
+    {
+        var scene = Started(2);
+        Assert.Equal("plain", RenderSettings.skybox.name);
+        scene.Run("click Koudou");
+        Assert.Equal("ecliptic", RenderSettings.skybox.name);
+        scene.Run("click Koudou");
+        Assert.Equal("plain", RenderSettings.skybox.name);
+        scene.Run("click Koudou");
+        scene.Run("click Reset");
+        Assert.Equal("plain", RenderSettings.skybox.name);
+    }
+
+    [Fact]
     public void ABadCommandSaysSoAndRunsNoFrame()
     {
         var scene = Started(1);

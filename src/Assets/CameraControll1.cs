@@ -117,6 +117,7 @@ public class CameraControll1 : MonoBehaviour
         hito = false;
         obit = false;
         koudou = false;
+        RenderSettings.skybox = koudou_offMaterial;
     }
     public void Endo()
     {
