@@ -76,7 +76,8 @@ public class Scene
 
     static void Call(MonoBehaviour script, string message) => script.GetType().GetMethod(message, Instance)?.Invoke(script, null);
 
-    public void Frame()
+    // Unity runs FixedUpdate as many times as fixed steps fit in the frame: none in a short one, several in a long one.
+    public void Frame(int fixedSteps = 1)
     {
         foreach (var script in scripts)
         {
@@ -85,7 +86,7 @@ public class Scene
                 Call(script, "Start");
             }
         }
-        foreach (var message in new[] { "FixedUpdate", "Update", "LateUpdate" })
+        foreach (var message in Enumerable.Repeat("FixedUpdate", fixedSteps).Append("Update").Append("LateUpdate"))
         {
             foreach (var script in scripts.Where(s => s.gameObject.activeSelf))
             {

@@ -95,11 +95,18 @@ public class SceneTests
         Assert.Equal(3f, Distance(scene.earth.transform.position, Vector3.zero), 3);
         scene.Run("key UpArrow 200");
         Assert.Equal(2.16f, Step(scene, "frames 1"), 2);
-        Assert.Equal(0f, Step(scene, "key R"), 3);
-        Assert.Equal(0f, Step(scene, "frames 5"), 3);
         Assert.Equal(2.16f, Step(scene, "key R"), 2);
+        Assert.Equal(0f, Step(scene, "frames 5"), 3);
+        Assert.Equal(0f, Step(scene, "key R"), 3);
         Assert.Equal(0f, Step(scene, "click Kaiten"), 3);
         Assert.Equal(2.16f, Step(scene, "click Kaiten"), 2);
+        // R is seen once in a frame with two fixed steps, and also in one with none.
+        Input.keysDown.Add(KeyCode.R);
+        scene.Frame(2);
+        Assert.Equal(0f, Step(scene, "frames 1"), 3);
+        Input.keysDown.Add(KeyCode.R);
+        scene.Frame(0);
+        Assert.Equal(2.16f, Step(scene, "frames 1"), 2);
         scene.Run("key DownArrow 200");
         Assert.Equal(0f, Step(scene, "frames 1"), 3);
     }

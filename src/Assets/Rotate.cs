@@ -37,10 +37,6 @@ public class Rotate : MonoBehaviour
                 SpeedUD = 0.0f;
             }
         }
-        if (Input.GetKeyDown(KeyCode.R))
-        {
-            Kaiten();
-        }
         if (rotation)
         {
             transform.RotateAround(_center, _axis, 360f * SpeedUD / _period * Time.deltaTime);
@@ -49,6 +45,14 @@ public class Rotate : MonoBehaviour
             transform.Rotate(angle);
         }  
     }   
+
+    void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.R))
+        {
+            Kaiten();
+        }
+    }
 
     public void Kaiten()
     {
