@@ -9,7 +9,7 @@ public class ButtonControll : MonoBehaviour
     {
         for(int i =0; i<21; i++)
         {
-            button[i] = GameObject.Find(("Button" + i));
+            button[i] = GameObject.Find("Button" + i);
         }
     }
     // Update is called once per frame
