@@ -58,7 +58,7 @@ public class FollowingCamera2 : MonoBehaviour
         var x = target.transform.position.x;
         var z = target.transform.position.z;
         transform.position = new Vector3(1.25f * x, 0.6f, 1.25f*z);
-        var lookAtPos = new Vector3(0, 0, 0);
+        var lookAtPos = Vector3.zero;
         transform.LookAt(lookAtPos);
 
     }
